@@ -18,6 +18,29 @@ namespace Editeur_de_Graphes{
 		private Color _couleur;
 		private bool _connection;
 
+
+		/// <summary>
+		/// Crée un noeud.
+		/// </summary>
+		/// <param name="centreX">X du centre.</param>
+		/// <param name="centreY">Y du centre.</param>
+		/// <param name="taille">Taille du noeud.</param>
+		/// <param name="couleur">Couleur du noeud.</param>
+		/// <param name="connec">true si le noeud est connecté à une arête, false sinon.</param>
+		public Noeud(int centreX, int centreY, Size taille, Color couleur, bool connec){
+			_centre = new Point(centreX, centreY);
+			_taille = taille;
+			_couleur = couleur;
+			_connection = connec;
+		}
+
+
+		/// <summary>
+		/// Crée un noeud vide.
+		/// </summary>
+		public Noeud(){
+		}
+
 		
 		/// <summary>
 		/// Déplace le noeud selon les coordonnées.

@@ -61,6 +61,20 @@ namespace Editeur_de_Graphes{
 		//Nom de sauvegarde du graphe
 		private string _nom_courant = "";
 
+		/// <summary>
+		/// Constructeur : fenêtre d'un graphe vide.
+		/// </summary>
+		public GraphView(){
+			InitializeComponent();
+			_graphe = new Graphe();
+			_taille_noeuds = new Size(10, 10);
+			_couleur_noeuds = Color.Blue;
+			_couleur_aretes = Color.Black;
+			_couleur_noeud_selectionne = Color.Red;
+			_couleur_arete_selectionne = Color.Red;
+			_epaisseur_aretes = 2;
+		}
+
         /// <summary> 
         /// Nettoyage des ressources utilisées. 
         /// </summary> 

@@ -30,11 +30,8 @@ namespace Editeur_de_Graphes.Tests
 		[Fact]
 		public void Nouveau_OuvreGraphe1PuisGraphe2()
 		{
-			using (var f = new GraphEd())
+			using (GraphEd f = DeuxGraphes())
 			{
-				f.Show();
-				Outils.Cliquer(f.Menu, "Nouveau");
-				Outils.Cliquer(f.Menu, "Nouveau");
 				Assert.Equal(new[] { "Graphe 1", "Graphe 2" }, f.MdiChildren.Select(c => c.Text).OrderBy(t => t));
 				Assert.All(f.MdiChildren, c => Assert.IsType<GraphView>(c));
 			}
@@ -85,11 +82,8 @@ namespace Editeur_de_Graphes.Tests
 		[Fact]
 		public void Fenetre_DisposeLesGraphes()
 		{
-			using (var f = new GraphEd())
+			using (GraphEd f = DeuxGraphes())
 			{
-				f.Show();
-				Outils.Cliquer(f.Menu, "Nouveau");
-				Outils.Cliquer(f.Menu, "Nouveau");
 				Form a = f.MdiChildren[0], b = f.MdiChildren[1];
 				Outils.Cliquer(f.Menu, "Mosaïque Verticale");
 				Assert.True(a.Top == b.Top && a.Left != b.Left);
@@ -98,6 +92,16 @@ namespace Editeur_de_Graphes.Tests
 				Outils.Cliquer(f.Menu, "Cascade");
 				Assert.True(a.Left != b.Left && a.Top != b.Top);
 			}
+		}
+
+		// La fenêtre principale avec deux graphes ouverts par Fichier > Nouveau.
+		static GraphEd DeuxGraphes()
+		{
+			var f = new GraphEd();
+			f.Show();
+			Outils.Cliquer(f.Menu, "Nouveau");
+			Outils.Cliquer(f.Menu, "Nouveau");
+			return f;
 		}
 	}
 }

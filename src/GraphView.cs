@@ -242,6 +242,7 @@ namespace Editeur_de_Graphes{
 				_arete_selectionne = _graphe.AContient(e.X, e.Y);
 				
 				if (_arete_selectionne != null){
+					_noeud_selectionne = null;
 					_ancienne_couleur_arete_selectionne = _arete_selectionne.GetCouleur();
 					_arete_selectionne.Recolore(_couleur_arete_selectionne);
 				}
@@ -263,6 +264,7 @@ namespace Editeur_de_Graphes{
 			}
 
 			else if (e.Button == MouseButtons.Right){
+				_arete_selectionne = null;
 				_noeud_selectionne = _graphe.Contient(e.X, e.Y);
 				
 				if (_noeud_selectionne != null){
@@ -325,6 +327,7 @@ namespace Editeur_de_Graphes{
 				if (_noeud_selectionne != null && tempNoeud != null && (_noeud_selectionne != tempNoeud)){
 					_graphe.AjoutArete(_noeud_selectionne, tempNoeud, _epaisseur_aretes, _couleur_aretes);
 					_noeud_selectionne.Recolore(_ancienne_couleur_noeud_selectionne);
+					_noeud_selectionne = null;
 				}
 			}
 			this.Refresh();

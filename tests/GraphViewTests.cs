@@ -40,6 +40,9 @@ namespace Editeur_de_Graphes.Tests
 				vue.Haut(Gauche, 150, 50);
 				Assert.Equal(new[] { "50 50", "150 50" }, vue.Lire("Aretes/Arete/N1 | Aretes/Arete/N2"));
 				Assert.Equal(new[] { couleur, couleur }, vue.Lire("Noeuds/Noeud/Couleur"));
+				// Le noeud de départ n'est plus choisi : Supprimer point n'ôte rien.
+				vue.Choisir("Supprimer point");
+				Assert.Equal(2, vue.Lire("Noeuds/Noeud").Length);
 			}
 		}
 
@@ -49,8 +52,12 @@ namespace Editeur_de_Graphes.Tests
 			using (var vue = Deux())
 			{
 				string couleur = vue.Lire("Aretes/Arete/Couleur")[0];
+				vue.Clic(50, 50);
 				vue.Clic(100, 50);
 				Assert.NotEqual(couleur, vue.Lire("Aretes/Arete/Couleur")[0]);
+				// Le noeud choisi avant l'arête ne l'est plus.
+				vue.Choisir("Supprimer point");
+				Assert.Equal(2, vue.Lire("Noeuds/Noeud").Length);
 				vue.Clic(100, 200);
 				Assert.Equal(couleur, vue.Lire("Aretes/Arete/Couleur")[0]);
 			}
@@ -88,6 +95,11 @@ namespace Editeur_de_Graphes.Tests
 		{
 			using (var vue = Deux())
 			{
+				// Un clic droit ôte le choix de l'arête avec sa couleur.
+				vue.Clic(100, 50);
+				vue.Souris(Droit, 100, 200);
+				vue.Choisir("Supprimer arête");
+				Assert.Single(vue.Lire("Aretes/Arete"));
 				vue.Clic(100, 50);
 				vue.Choisir("Supprimer arête");
 				Assert.Empty(vue.Lire("Aretes/Arete"));

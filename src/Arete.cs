@@ -33,6 +33,7 @@ namespace Editeur_de_Graphes
 			Pen lePen = new Pen(_couleur);
 			lePen.Width = _epaisseur;
 			e.Graphics.DrawLine(lePen, center1, center2);
+			lePen.Dispose();
 		}
 
 		public Noeud GetNoeud1()
@@ -54,6 +55,7 @@ namespace Editeur_de_Graphes
 			lePen.DashPattern = new float[]{2,2};
 			lePen.Width = _epaisseur;
 			e.Graphics.DrawLine(lePen, center1, center2);
+			lePen.Dispose();
 		}
 
 		// Méthode de Brensenham permettant de savoir si la souris a cliquée sur l'arête

@@ -360,10 +360,10 @@ namespace Editeur_de_Graphes{
 		/// Méthode pour choisir la couleur des noeuds.
 		/// </summary>
 		private void CouleurNoeud_Click_1(object sender, EventArgs e){
-			// The result of the dialog is not checked, so whatever Color the dialog holds
-			// afterwards is used.
-			colorDialog1.ShowDialog();
-			_couleur_noeuds = colorDialog1.Color;
+			// The colour changes only when the dialog is closed with OK.
+			if (colorDialog1.ShowDialog() == DialogResult.OK){
+				_couleur_noeuds = colorDialog1.Color;
+			}
 			this.Refresh();
 		}
 
@@ -372,8 +372,9 @@ namespace Editeur_de_Graphes{
 		/// Méthode pour choisir la couleur des arêtes.
 		/// </summary>
 		private void CouleurArete_Click_1(object sender, EventArgs e){
-			colorDialog1.ShowDialog();
-			_couleur_aretes = colorDialog1.Color;
+			if (colorDialog1.ShowDialog() == DialogResult.OK){
+				_couleur_aretes = colorDialog1.Color;
+			}
 			this.Refresh();
 		}
 
@@ -383,11 +384,12 @@ namespace Editeur_de_Graphes{
 		/// </summary>
 		private void ModifCouleur_Click(object sender, EventArgs e){
 			if (_noeud_selectionne != null){
-				colorDialog1.ShowDialog();
-				_graphe.RecoloreNoeud(_noeud_selectionne, colorDialog1.Color);
-				// The selection is cleared so the next click does not overwrite the new colour
-				// with the remembered old one.
-				_noeud_selectionne = null;
+				if (colorDialog1.ShowDialog() == DialogResult.OK){
+					_graphe.RecoloreNoeud(_noeud_selectionne, colorDialog1.Color);
+					// The selection is cleared so the next click does not overwrite the new colour
+					// with the remembered old one.
+					_noeud_selectionne = null;
+				}
 				this.Refresh();
 			}
 		}
@@ -453,6 +455,7 @@ namespace Editeur_de_Graphes{
 		/// </summary>
 		private void SupprimerTout_Click(object sender, EventArgs e){
 			_graphe.DeleteAll();
+			this.Refresh();
 		}
 
 

@@ -117,6 +117,7 @@ namespace Editeur_de_Graphes{
 			// centre. A 10x10 node at (50,50) fills the box from (45,45).
 			SolidBrush mybrush = new SolidBrush(_couleur);
 			e.Graphics.FillEllipse(mybrush, _centre.X-_taille.Width/2, _centre.Y-_taille.Height/2, _taille.Width, _taille.Height);
+			mybrush.Dispose();
 		}
 
 

@@ -226,14 +226,16 @@ namespace Editeur_de_Graphes{
 		/// Méthode appelée lors d'un clic souris.
 		/// </summary>
 		private void GraphView_MouseDown(object sender, MouseEventArgs e){
-			// The old highlights are removed before any new hit test, so at most one node and one
-			// edge show the selection colour.
+			// The old highlights and selections are removed before any new hit test, so at most one
+			// node and one edge are selected and show the selection colour.
 			if (_noeud_selectionne != null){
 				_noeud_selectionne.Recolore(_ancienne_couleur_noeud_selectionne);
+				_noeud_selectionne = null;
 			}
 			
 			if (_arete_selectionne != null){
 				_arete_selectionne.Recolore(_ancienne_couleur_arete_selectionne);
+				_arete_selectionne = null;
 			}
 
 			if (e.Button == MouseButtons.Left){
@@ -242,7 +244,6 @@ namespace Editeur_de_Graphes{
 				_arete_selectionne = _graphe.AContient(e.X, e.Y);
 				
 				if (_arete_selectionne != null){
-					_noeud_selectionne = null;
 					_ancienne_couleur_arete_selectionne = _arete_selectionne.GetCouleur();
 					_arete_selectionne.Recolore(_couleur_arete_selectionne);
 				}
@@ -264,7 +265,6 @@ namespace Editeur_de_Graphes{
 			}
 
 			else if (e.Button == MouseButtons.Right){
-				_arete_selectionne = null;
 				_noeud_selectionne = _graphe.Contient(e.X, e.Y);
 				
 				if (_noeud_selectionne != null){

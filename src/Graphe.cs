@@ -254,7 +254,6 @@ namespace Editeur_de_Graphes
 									}
 									break;
 								case "Epaisseur":
-									string[] temp3 = info.FirstChild.Value.Split('[',']');
 									epaisseur = int.Parse(info.FirstChild.Value);
 									break;
 								case "Couleur":

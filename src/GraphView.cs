@@ -170,13 +170,13 @@ namespace Editeur_de_Graphes{
 			// 
 			this.CouleurNoeud.Index = 3; 
 			this.CouleurNoeud.Text = "Couleur des points"; 
-			this.CouleurNoeud.Click += new System.EventHandler(this.CouleurNoeud_Click_1); 
+			this.CouleurNoeud.Click += new System.EventHandler(this.CouleurNoeud_Click); 
 			// 
 			// CouleurArete 
 			// 
 			this.CouleurArete.Index = 4; 
 			this.CouleurArete.Text = "Couleur des arêtes"; 
-			this.CouleurArete.Click += new System.EventHandler(this.CouleurArete_Click_1); 
+			this.CouleurArete.Click += new System.EventHandler(this.CouleurArete_Click); 
 			// 
 			// ModifCouleur 
 			// 
@@ -359,7 +359,7 @@ namespace Editeur_de_Graphes{
 		/// <summary>
 		/// Méthode pour choisir la couleur des noeuds.
 		/// </summary>
-		private void CouleurNoeud_Click_1(object sender, EventArgs e){
+		private void CouleurNoeud_Click(object sender, EventArgs e){
 			// The colour changes only when the dialog is closed with OK.
 			if (colorDialog1.ShowDialog() == DialogResult.OK){
 				_couleur_noeuds = colorDialog1.Color;
@@ -371,7 +371,7 @@ namespace Editeur_de_Graphes{
 		/// <summary>
 		/// Méthode pour choisir la couleur des arêtes.
 		/// </summary>
-		private void CouleurArete_Click_1(object sender, EventArgs e){
+		private void CouleurArete_Click(object sender, EventArgs e){
 			if (colorDialog1.ShowDialog() == DialogResult.OK){
 				_couleur_aretes = colorDialog1.Color;
 			}
